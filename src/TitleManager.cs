@@ -13,8 +13,8 @@ public class TitleManager : MonoBehaviour {
 		StaticParameter.Instance.titleSceneLoaded = true;
 		SoundManager.PlayBGM (SoundManager.BGM.TITLE, true);
 		AdBannerObserver.Initialize("YOUR_AD_PUBLISHER_ID", false, string.Empty, 60f, true);
-		soundOnButton.isEnabled = true;
-		soundOffButton.isEnabled = false;
+		soundOnButton.isEnabled = SoundManager.Instance.isPlay;
+		soundOffButton.isEnabled = !SoundManager.Instance.isPlay;
 	}
 	
 	private void OnPressStageSelect(){
