@@ -76,7 +76,7 @@ public class GameTests {
 
 	[Fact]
 	public void ArrowsStepScrollWithPauseAndLimits() {
-		Assert.Contains("scroll 0.15 | Right enabled | Left disabled", Stage(1, "click Right", "click Right"));
+		Assert.Contains("scroll 0.15 | Right enabled | Left disabled", Stage(1, "click Right", "wait 0.4", "click Right"));
 		Assert.Contains("scroll 0.85 | Right disabled | Left enabled", Stage(40, "click Right", "click Left", "click Left"));
 	}
 
@@ -90,7 +90,7 @@ public class GameTests {
 	[Fact]
 	public void FixedCatsCountDownPerType() {
 		Level(12);
-		Assert.StartsWith("returned False", Run("call Stage OnFixedCat 0", "call Stage OnFixedCat 0"));
+		Assert.Matches("^returned False\n.* Rest0 0 . Rest1 1 ", Run("call Stage OnFixedCat 0", "call Stage OnFixedCat 0"));
 		Assert.StartsWith("returned True", Run("call Stage OnFixedCat 1"));
 		Assert.Contains("Rest0 1 | Rest1 0", Run("call Stage OnDeleteFixedCat 0", "call Stage OnDeleteFixedCat 0"));
 	}
