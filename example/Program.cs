@@ -22,7 +22,7 @@ public static class Game {
 		}
 	}
 
-	private static GameObject Find(string name) => PlayerLoop.objects.Find(g => g.name == name);
+	public static GameObject Find(string name) => PlayerLoop.objects.Find(g => g.name == name);
 
 	private static GameObject Make(string name, Transform parent = null) {
 		GameObject go = new GameObject(name);

@@ -84,7 +84,7 @@ public class GameTests {
 	public void GameShowsStageAndPutsPrefabUnderParent() {
 		Resources.Add("Stages/s05", new GameObject("s05"));
 		Assert.Contains("| StageId1 5 | Rest0 3 | Rest1 0 |", Level(5));
-		Assert.Equal("StageData", Find("s05(Clone)").transform.parent.gameObject.name);
+		Assert.Equal("StageData", Game.Find("s05(Clone)").transform.parent.gameObject.name);
 	}
 
 	[Fact]
@@ -113,7 +113,7 @@ public class GameTests {
 	[Fact]
 	public void WindowSlidesWhilePaused() {
 		Level(1, "call Time set_timeScale 0", "call Window MoveOn", "wait 1.5", "call Window MoveOff", "wait 0.5");
-		Assert.Equal(-562.5f, Find("Window").transform.localPosition.y, 1);
+		Assert.Equal(-562.5f, Game.Find("Window").transform.localPosition.y, 1);
 		Assert.Contains("Window at (0, -600, 0)", Run("wait 0.5"));
 	}
 
@@ -125,8 +125,6 @@ public class GameTests {
 	[Fact]
 	public void NumberShowsOnlyItsDigit() {
 		Level(1, "call Rest0 SetNumber 7");
-		Assert.Single(Find("Rest0").GetComponent<Number>().numberObjects, d => d.active && d.name == "7");
+		Assert.Single(Game.Find("Rest0").GetComponent<Number>().numberObjects, d => d.active && d.name == "7");
 	}
-
-	static GameObject Find(string name) => PlayerLoop.objects.Find(g => g.name == name);
 }
