@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class StageData {
 	public string stagePrefabName;
-	public int[] norma = new int[6];
+	public int[] norma = new int[StageManager.CAT_NUM];
 	
 	/// <summary>
 	/// Expects one comma-separated line: prefab name then six quotas, e.g. "s01,2,0,1,0,0,3". Fewer
@@ -12,7 +12,7 @@ public class StageData {
 	public void SetStageData(string text){
 		string[] separated = text.Split(',');
 		stagePrefabName = separated [0];
-		for(int i = 0; i < 6; i++){
+		for(int i = 0; i < StageManager.CAT_NUM; i++){
 			norma[i] = int.Parse (separated [i + 1]);
 		}
 	}
