@@ -33,8 +33,7 @@ public class StageManager : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		string stg = stageDataText.text;
-		string[] separated = stg.Split('\n');
+		string[] separated = stageDataText.text.Split('\n');
 		currentStageData = new StageData();
 		// The stage id indexes lines directly, so line n of the text holds stage n.
 		currentStageData.SetStageData(separated[StaticParameter.Instance.currentStageId]);
