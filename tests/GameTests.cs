@@ -1,4 +1,4 @@
-// The jobs, through the scenes of example/; one class, so one test at a time.
+// Plays through the scenes of example/; one class, so one test at a time.
 using System.IO;
 using System.Linq;
 using UnityEngine;
